@@ -349,7 +349,7 @@ public class Simulator : MonoBehaviour
 		rightHand.alpha = 0;
 		
 		if (loseEffect != null && vfxCamera != null) {
-			Transform effect = Instantiate(loseEffect, vfxCamera.transform.position + vfxCamera.transform.forward, vfxCamera.transform.rotation) as Transform;
+			Instantiate(loseEffect, vfxCamera.transform.position + vfxCamera.transform.forward, vfxCamera.transform.rotation);
 		}
 		
 		walker.animation.CrossFade("Death");
