@@ -223,9 +223,9 @@ public class Simulator : MonoBehaviour
 	
 	private void UpdateGameDifficulty()
 	{
-		const float growth = 0.975f;
-		leftBar.transform.localScale = new Vector3(growth * leftBar.transform.localScale.x, leftBar.transform.localScale.y, leftBar.transform.localScale.z);
-		rightBar.transform.localScale = new Vector3(growth * rightBar.transform.localScale.x, rightBar.transform.localScale.y, rightBar.transform.localScale.z);
+		const float shrink = 0.975f;
+		leftBar.transform.localScale = new Vector3(shrink * leftBar.transform.localScale.x, leftBar.transform.localScale.y, leftBar.transform.localScale.z);
+		rightBar.transform.localScale = new Vector3(shrink * rightBar.transform.localScale.x, rightBar.transform.localScale.y, rightBar.transform.localScale.z);
 		
 		// Speed grows linearly: with startSpeed 0.125, step 4 gives (1 + 2) * 0.125 = 0.375 bar
 		// widths per second.
@@ -316,12 +316,12 @@ public class Simulator : MonoBehaviour
 		}
 	}
 	
-	private bool TickIsInside(UISprite t)
+	private bool TickIsInside(UISprite spot)
 	{
 		Vector3 tickPos = legTick.transform.localPosition;
-		Vector3 spotPos = t.transform.localPosition;
-		float scale = t.transform.localScale.x;
-		float spotWidth = scale * t.localSize.x;
+		Vector3 spotPos = spot.transform.localPosition;
+		float scale = spot.transform.localScale.x;
+		float spotWidth = scale * spot.localSize.x;
 		// Zones are widened by 2 units on each side, so hits slightly outside the drawn bar still
 		// count.
 		const float delta = 2.0f;
