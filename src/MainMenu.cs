@@ -51,7 +51,7 @@ public class MainMenu : MonoBehaviour
 		
 		// The game scene sets PlayedGame in its Start, so an interstitial shows once per return
 		// from a round, not on first launch.
-		if (Simulator.PlayedGame == true) {
+		if (Simulator.PlayedGame) {
 			Chartboost.CBBinding.showInterstitial(null);
 			Simulator.PlayedGame = false;
 		}
